@@ -1,0 +1,6 @@
+public enum COUNTRY_COLOR
+{
+	CAP,
+	EXIT,
+	NEXT
+}

@@ -1,0 +1,6 @@
+public enum CategoryHaveState
+{
+	NoHaveCategory,
+	NoHaveCollection,
+	HaveAll
+}

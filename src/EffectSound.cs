@@ -1,0 +1,21 @@
+public enum EffectSound
+{
+	WordSelect,
+	ButtonClick,
+	Gauge,
+	Stamp,
+	AlreadyFound,
+	Bonus,
+	MapPlaced,
+	CorrectAnswer,
+	Hint,
+	Clear,
+	Wheel,
+	Coin,
+	AirBalloon,
+	GiftBox,
+	Pop,
+	StageClear,
+	NewStage,
+	FullGauge
+}

@@ -1,0 +1,4 @@
+public interface ITitleEditablePopup
+{
+	void SetTitle(PopupType popupType);
+}

@@ -1,0 +1,5 @@
+public enum InterPlacement
+{
+	None,
+	DefaultInterstitial
+}

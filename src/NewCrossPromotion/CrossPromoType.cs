@@ -1,0 +1,12 @@
+namespace NewCrossPromotion
+{
+	public enum CrossPromoType
+	{
+		none,
+		inter,
+		banner,
+		banner_icon,
+		banner_video,
+		video
+	}
+}

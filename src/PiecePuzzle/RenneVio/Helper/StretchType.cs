@@ -1,0 +1,8 @@
+namespace PiecePuzzle.RenneVio.Helper
+{
+	public enum StretchType
+	{
+		TopStretch,
+		BottomStretch
+	}
+}

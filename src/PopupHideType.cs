@@ -1,0 +1,7 @@
+public enum PopupHideType
+{
+	None,
+	Common,
+	ScaleDown,
+	Updown
+}

@@ -1,0 +1,7 @@
+public enum PopupShowType
+{
+	None,
+	Common,
+	ScaleUp,
+	Updown
+}

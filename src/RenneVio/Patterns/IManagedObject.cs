@@ -1,0 +1,11 @@
+namespace RenneVio.Patterns
+{
+	public interface IManagedObject
+	{
+		void PreInit();
+
+		void Init();
+
+		void Release();
+	}
+}

@@ -1,0 +1,5 @@
+public enum RewardPlacement
+{
+	GetCoin,
+	LuckyWheel
+}

@@ -1,0 +1,5 @@
+public enum SaveDataType
+{
+	UserInfo,
+	AdInfo
+}

@@ -1,0 +1,8 @@
+public enum ShopCellType
+{
+	FreeCoin,
+	AdRemove,
+	Coin,
+	ManyCoin,
+	SoManyCoin
+}

@@ -1,0 +1,10 @@
+namespace UnityEngine.UI.Extensions
+{
+	public enum GradientDir
+	{
+		Vertical,
+		Horizontal,
+		DiagonalLeftToRight,
+		DiagonalRightToLeft
+	}
+}

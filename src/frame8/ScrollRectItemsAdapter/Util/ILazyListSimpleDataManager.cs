@@ -1,0 +1,9 @@
+namespace frame8.ScrollRectItemsAdapter.Util
+{
+	public interface ILazyListSimpleDataManager<TItem>
+	{
+		LazyList<TItem> Data { get; }
+
+		void Refresh();
+	}
+}
