@@ -2,7 +2,6 @@ using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;
 using RenneVio;
-using RenneVio.AdService;
 using RenneVio.Patterns;
 using RenneVio.Sdb;
 

@@ -257,7 +257,7 @@ public class AdManager : Singleton<AdManager>
     /// Returns without calling either callback when the placement is capped, no video is available,
     /// or one is already showing.
     /// </summary>
-    public void ShowRewardVideo(RewardPlacement rewardPlacement, Action rewardSuccess, Action rewardFail)
+    public void ShowRewardVideo(RewardPlacement rewardPlacement, Action rewardSuccess, Action rewardFail = null)
     {
         if (IsCapped(rewardPlacement))
         {

@@ -27,7 +27,7 @@ public class AsyncAskPopup : PopupBase
     {
         base.Init();
         // 팝업이 활성화 되었을때 호출되는 코드.
-        if (SceneManager.Instance.CurrentSceneKind == SCENE_KIND.TITLE)
+        if (SceneManager.Instance.CurrentSceneKind == SCENE_KIND.SPLASH)
         {
             Title.Instance.StopInvoke();
         }
@@ -39,7 +39,7 @@ public class AsyncAskPopup : PopupBase
         base.Release();
         // On the title screen the title's timed step is paused while this popup shows and
         // restarted a second after it closes, with no scene change.
-        if (SceneManager.Instance.CurrentSceneKind == SCENE_KIND.TITLE)
+        if (SceneManager.Instance.CurrentSceneKind == SCENE_KIND.SPLASH)
         {
             Title.Instance.StartInvoke(1f);
             return;

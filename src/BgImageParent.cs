@@ -35,11 +35,11 @@ public class BgImageParent : UIObject
 		/*
 		 * 기기에 따른 캔버스 높이 구하기
 		 */
-		if (DeviceUtil.GetScaleMatch() == 1)
+		if (GameUtil.GetScaleMatch() == 1)
 		{
 			recTr.sizeDelta = new Vector2(0, 870);
 		}
-		else if (DeviceUtil.GetScaleMatch() == 0)
+		else if (GameUtil.GetScaleMatch() == 0)
 		{
 
 			Debug.Log(Screen.height + " / " + InGameManager.Instance.transform.lossyScale.y + " = " + (Screen.height / InGameManager.Instance.transform.lossyScale.y));

@@ -2,13 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using RenneVio;
+using RenneVio.Patterns;
 
-[System.Serializable]
-public class ValuePercent
-{
-    public int val;
-    public float per;
-}
 public class DailyRewardPopup : PopupBase
 {
     [SerializeField] GameObject[] box;

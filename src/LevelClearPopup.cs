@@ -9,7 +9,6 @@ using RenneVio.Sdb;
 using RenneVio.Extensions.Unity;
 using RenneVio;
 using RenneVio.Extensions.CSharp;
-using Stores;
 /// <summary>
 /// Level-clear screen. It fills in the country styling, advances the per-language reward gauge and
 /// pays the gauge reward. Its close paths lead on to the stage-clear popup, the next level or the

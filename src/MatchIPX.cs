@@ -7,6 +7,6 @@ public class MatchIPX : MonoBehaviour
     void Awake()
     {
         // Sets the canvas width/height match once, from the device value, before Start.
-        GetComponent<CanvasScaler>().matchWidthOrHeight = DeviceUtil.GetScaleMatch();
+        GetComponent<CanvasScaler>().matchWidthOrHeight = GameUtil.GetScaleMatch();
     }
 }

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using I2.Loc;
 using RenneVio.Sdb;
 using RenneVio.Patterns;
-using RenneVio.Util.Editor;
 using DG.Tweening;
 using RenneVio.Extensions.Unity;
 public class NewStagePopup : PopupBase

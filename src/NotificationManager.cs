@@ -6,7 +6,6 @@ using VoxelBusters.NativePlugins;
 using RenneVio;
 using RenneVio.Patterns;
 using RenneVio.Sdb;
-using RenneVio.Utility;
 
 /// <summary>
 /// Schedules one-shot reminders from the CommonSetting day intervals while the app is backgrounded,

@@ -5,7 +5,6 @@ using DG.Tweening;
 using RenneVio.Extensions.Unity;
 using RenneVio.Util;
 using RenneVio.Patterns;
-using SimpleJSON;
 using RenneVio.Sdb;
 
 /// <summary>

@@ -165,6 +165,11 @@ public class SoundManager : Singleton<SoundManager>
         }
     }
 
+    void DelayPlayEffect()
+    {
+        effSource.PlayOneShot(effectDic[delayEffQueue.Dequeue()]);
+    }
+
 	public void SetSFXSound(bool isOn)
 	{
 		// Changes only the volume and leaves isSFXOn as it is.

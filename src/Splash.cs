@@ -37,7 +37,7 @@ public class Splash : MonoBehaviour
 
     public void ChangeScene()
     {
-        SceneManager.LoadScene("MainGame");
+        UnityEngine.SceneManagement.SceneManager.LoadScene("MainGame");
     }
 
 }

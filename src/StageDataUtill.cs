@@ -19,6 +19,10 @@ public static class StageDataUtill
     public static bool isLoading;
     public static int index;
     public static Action<StageDownData[]> loadAllStageAction;
+    static StageDataUtill()
+    {
+        CloudConnectorCore.processedResponseCallback += LoadedAndParseData;
+    }
     public static void LoadAllStage()
     {
         CloudConnectorCore.GetTable(_tableName[index], false);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using frame8.Logic.Misc.Visual.UI.MonoBehaviours;
 using frame8.ScrollRectItemsAdapter.Util.GridView;
 using I2.Loc;
 

@@ -138,7 +138,7 @@ namespace NewCrossPromotion
         }
 
         // 배너 영상 재생(i == 0 or 1)
-        public void ShowBannerVideo(int i) {
+        public void ShowBannerVideo(int i = 0) {
             // The index must be 0 or 1, because PrepareBannerVideo binds only those two entries.
             if(CurBannerVideoModel == null || !CurBannerVideoModel.IsDownDone()) return;
             StartCoroutine(_bannerVideo[i].PlayVideo(true));

@@ -89,7 +89,7 @@ namespace NewCrossPromotion.Util
             // folder.
             return Resources.Load<Sprite>("btn_close");
 		}
-        public static void AttachAndSetNative(Image img, Sprite spr) {
+        public static void AttachAndSetNative(this Image img, Sprite spr) {
             img.sprite = spr;
             // This must follow the sprite assignment, because SetNativeSize sizes the image to its
             // current sprite.
