@@ -13,7 +13,7 @@ using UnityEngine.UI;
 
 public static class Commands
 {
-    public static bool HasQuit { get; private set; }
+    public static bool HasQuit { get; internal set; }
 
     /// <summary>
     /// Runs one command line and returns what it printed.
@@ -45,10 +45,14 @@ public static class Commands
             case "pause": EngineHost.SendApplicationPause(true); Frames(1); break;
             case "resume": EngineHost.SendApplicationPause(false); Frames(1); break;
             case "alert":
-                if (!PaperPlaneTools.Alert.PressButton((int)Number(w, 1))) sb.AppendLine("no alert");
+                if (!PaperPlaneTools.Alert.PressButton((int)Convert(Arg(w, 1), typeof(int)))) sb.AppendLine("no alert");
                 Frames(1);
                 break;
-            case "cloud": VoxelBusters.NativePlugins.CloudServices.WriteExternally(File.ReadAllText(Arg(w, 1))); Frames(1); break;
+            case "cloud":
+                if (!File.Exists(Arg(w, 1))) throw new Bad("no file " + w[1]);
+                VoxelBusters.NativePlugins.CloudServices.WriteExternally(File.ReadAllText(w[1]));
+                Frames(1);
+                break;
             case "show": Show(sb); break;
             case "quit": EngineHost.SendApplicationQuit(); HasQuit = true; break;
             default: sb.AppendLine("unknown command: " + string.Join(" ", w)); break;
@@ -140,7 +144,7 @@ public static class Commands
         catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException)
         {
         }
-        throw new Bad("'" + s + "' is no " + t.Name);
+        throw new Bad("'" + s + "' is no " + (t == typeof(float) || t == typeof(int) ? "number" : t.Name));
     }
 
     /// <summary>

@@ -23,6 +23,7 @@ public static class Program
     /// </summary>
     public static void Launch()
     {
+        Commands.HasQuit = false;
         EngineHost.RegisterSceneLoader("MainGame", SceneBuilder.BuildMainGame);
         SceneBuilder.BuildSplash();
         EngineHost.Frame();

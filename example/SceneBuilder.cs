@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -128,6 +129,8 @@ public static class SceneBuilder
         Set(One<StorePopup>(), "_eachSizeY", 150f);
         Set(One<StorePopup>(), "_spawnStartY", -100f);
         One<CurrentText>().offset = 40f;
+        // The bonus word list sits in the group that the guide hides.
+        ((Transform)Field(One<BonusWordPopup>(), "content")).SetParent(((CanvasGroup[])Field(One<BonusWordPopup>(), "groups"))[0].transform, false);
 
         var setting = One<SettingPopup>();
         Set(setting, "noneSelectedColor", new[] { Color.gray, Color.white });
@@ -225,12 +228,23 @@ public static class SceneBuilder
         for (var t = o.GetType(); t != null && !IsEngine(t); t = t.BaseType)
             foreach (var f in t.GetFields(Fields))
             {
-                if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
+                if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
                 Type ft = f.FieldType, et = ft.IsArray ? ft.GetElementType()
                     : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
                 object v = f.GetValue(o);
                 bool prefab = f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || f.Name == "plagObj";
-                if (ft == typeof(string))
+                if (o is AnswerCell && f.Name == "textObj")
+                {
+                    // A cell's letter shows only through its open answer or hint block.
+                    f.SetValue(o, new[] { "answerBlock", "hintBlock" }.Select(block =>
+                        (Text)Build(typeof(Text), "text", ((GameObject)Field(o, block)).transform, depth)).ToArray());
+                }
+                else if (ft == typeof(ContentSizeFitter) && t.GetFields(Fields).Select(x => x.GetValue(o)).OfType<Text>().FirstOrDefault() is Text sized)
+                {
+                    // A fitter sizes the text beside it, on that text's own object.
+                    f.SetValue(o, sized.gameObject.AddComponent<ContentSizeFitter>());
+                }
+                else if (ft == typeof(string))
                 {
                     if (v == null) f.SetValue(o, "");
                 }
@@ -250,7 +264,7 @@ public static class SceneBuilder
                 {
                     if (!(v is UnityEngine.Object uo && uo != null)) f.SetValue(o, Make(ft, f.Name, owner, parent, depth, prefab));
                 }
-                else if (ft.IsClass && (ft.Attributes & TypeAttributes.Serializable) != 0 && !ft.IsAbstract
+                else if (ft.IsClass && ft.IsDefined(typeof(SerializableAttribute)) && !ft.IsAbstract
                     && !typeof(IDictionary).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
                 {
                     if (v == null) f.SetValue(o, v = Activator.CreateInstance(ft));

@@ -50,7 +50,7 @@ public class CheckLoginPopup : CanvasRootObject
             if (!NPBinding.GameServices.LocalUser.IsAuthenticated)
             {
                 NPBinding.GameServices.LocalUser.Authenticate((success, error) => {
-                    GameDataManager.userInfoCache.isPlayServiceFailed = success; 
+                    GameDataManager.userInfoCache.isPlayServiceFailed = !success;
                 });
             }
         }

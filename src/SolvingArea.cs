@@ -127,13 +127,6 @@ public class SolvingArea : Singleton<SolvingArea>
         answerPool.PushAll();
 
         currentText.Release();
-
-        // Hints are kept only while the level stays open.
-        if (hintList.Count > 0)
-        {
-            hintList.Clear();
-            GameDataManager.Instance.SaveUserCache();
-        }
     }
 
     /// <summary>

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Support popup; Init marks it played but does not save, so the flag persists only when something
-/// else saves the cache.
+/// Support popup; Init marks it played and saves, so it shows once.
 /// </summary>
 public class Tutorial4Popup : PopupBase
 {
@@ -30,7 +29,7 @@ public class Tutorial4Popup : PopupBase
 		
 
 		GameDataManager.userInfoCache.isPlayedTutorial4 = true;
-		
+		GameDataManager.Instance.SaveUserCache();
 	}
 
 	public override void Release()

@@ -54,9 +54,9 @@ public class WorldMap : SceneBase
         
         CoinManager.Instance.SetColor(false);
 
-        // Once every stage is reached, the count is reduced by one so the flags and balloon index
+        // Once every stage is passed, the count is reduced by one so the flags and balloon index
         // stay inside the country list.
-        if (maxStage >= stageData.stageData.Count)
+        if (maxStage > stageData.stageData.Count)
         {
             maxStage = maxStage - 1;
         }

@@ -1,6 +1,7 @@
 // Plain stand-in for the IronSource ad service (no ads are served): a rewarded video becomes
 // available a few frames after init, loads finish a few frames later, shows print one line and
-// fire their events on the next frame; nothing is capped. Timers run on EngineHost.OnFrame.
+// fire their events on the next frame; nothing is capped unless a test caps a placement. Timers
+// run on EngineHost.OnFrame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -13,6 +14,9 @@ public class IronSource
     private readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
     private bool rewardedVideoAvailable;
     private bool interstitialReady;
+
+    /// <summary>Placements the network's capping rules have used up: none, unless a test caps one.</summary>
+    public readonly HashSet<string> cappedPlacements = new HashSet<string>();
 
     /// <summary>Usable before init.</summary>
     public static IronSource Agent
@@ -75,7 +79,7 @@ public class IronSource
 
     public bool isInterstitialPlacementCapped(string placementName)
     {
-        return false;
+        return cappedPlacements.Contains(placementName);
     }
 
     /// <summary>The shown interstitial is used up; the next needs another load.</summary>
@@ -93,7 +97,7 @@ public class IronSource
 
     public bool isRewardedVideoPlacementCapped(string placementName)
     {
-        return false;
+        return cappedPlacements.Contains(placementName);
     }
 
     /// <summary>The video is watched to the end: rewarded, then closed.</summary>

@@ -17,7 +17,7 @@ namespace UnityEngine
 
     public enum TextureFormat { DXT5 = 12 }
 
-    public enum FilterMode { Point, Bilinear, Trilinear }
+    public enum FilterMode { Bilinear = 1 }
 
     public class Texture : Object
     {

@@ -1,6 +1,6 @@
 // Stand-in for Unity's CanvasGroup, ParticleSystem and AudioSource. Nothing is drawn or heard: a
 // particle system emits one burst of particles at its position that live one second, an audio
-// source keeps its play state.
+// source keeps its play state and prints one line per clip it plays ("[Audio] name").
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -14,7 +14,7 @@ namespace UnityEngine
         public bool blocksRaycasts { get; set; } = true;
     }
 
-    public enum ParticleSystemGradientMode { Color, Gradient, RandomColor = 4 }
+    public enum ParticleSystemGradientMode { Gradient = 1, RandomColor = 4 }
 
     public class ParticleSystem : Component
     {
@@ -106,10 +106,10 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public bool isPlaying { get; private set; }
 
-        public void Play() { isPlaying = clip != null; _paused = false; }
+        public void Play() { isPlaying = clip != null; _paused = false; PlayOneShot(clip); }
         public void Stop() { isPlaying = _paused = false; }
         public void Pause() { _paused = isPlaying; isPlaying = false; }
         public void UnPause() { if (_paused) Play(); }
-        public void PlayOneShot(AudioClip clip) { }
+        public void PlayOneShot(AudioClip clip) { if (clip != null && volume > 0f) System.Console.WriteLine("[Audio] " + clip.name); }
     }
 }

@@ -93,12 +93,15 @@ namespace UnityEngine
 
         public static void Reset()
         {
+            // The forgotten objects count as destroyed, so no lookup cached in a static finds them.
+            foreach (GameObject g in objects) { g.destroyed = true; foreach (Component k in g.components) k.destroyed = true; }
             objects.Clear(); routines.Clear(); invokes.Clear(); animators.Clear(); toDestroy.Clear();
             loadPending.Clear(); loaders.Clear();
             OnFrame = null; sceneToLoad = null; loading = false;
             Time.frameCount = 0; Time.now = 0; Time.timeScale = 1;
             Input.EndFrame();
             Resources.cache.Clear();
+            Application.dataPath = null; PlayerPrefs.prefs = null; Screen.size = null;
             Debug.unityLogger.logEnabled = true;
         }
 

@@ -19,7 +19,7 @@ namespace UnityEngine
 
     public static class Screen
     {
-        static int[] size;
+        internal static int[] size;
 
         static int[] Size
         {
@@ -41,7 +41,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        static string dataPath;
+        internal static string dataPath;
 
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static string version { get { return "1.0"; } }
@@ -95,7 +95,7 @@ namespace UnityEngine
 
     public static class PlayerPrefs
     {
-        static Dictionary<string, object> prefs;
+        internal static Dictionary<string, object> prefs;
 
         static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
 
@@ -108,8 +108,7 @@ namespace UnityEngine
                     prefs = new Dictionary<string, object>();
                     if (File.Exists(FilePath))
                         foreach (KeyValuePair<string, JToken> p in JObject.Parse(File.ReadAllText(FilePath)))
-                            prefs[p.Key] = p.Value.Type == JTokenType.Integer ? (object)(int)p.Value
-                                : p.Value.Type == JTokenType.Float ? (object)(float)p.Value : (string)p.Value;
+                            prefs[p.Key] = p.Value.Type == JTokenType.Integer ? (object)(int)p.Value : (string)p.Value;
                 }
                 return prefs;
             }
@@ -128,18 +127,10 @@ namespace UnityEngine
         }
 
         public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
-        public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
         public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value); }
         public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-
-        public static void DeleteKey(string key)
-        {
-            Prefs.Remove(key);
-            Save();
-        }
 
         public static void DeleteAll()
         {

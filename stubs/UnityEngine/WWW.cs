@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         static readonly HttpClient client = new HttpClient();
 
@@ -24,9 +24,7 @@ namespace UnityEngine
             else Task.Run(() => Download(url));
         }
 
-        public bool isDone { get { return _isDone; } }
         public string error { get; private set; }
-        public byte[] bytes { get { return _bytes; } }
         public int bytesDownloaded { get { return _bytes.Length; } }
         public string text { get { return Encoding.UTF8.GetString(_bytes); } }
         public override bool keepWaiting { get { return !_isDone; } }
@@ -76,7 +74,5 @@ namespace UnityEngine
         public void LoadImageIntoTexture(Texture2D tex) { tex.LoadPng(_bytes); }
 
         public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
-
-        public void Dispose() { }
     }
 }

@@ -20,7 +20,7 @@ namespace VoxelBusters.NativePlugins
         public static event Action<bool> KeyValueStoreDidInitialiseEvent;
         public static event Action<eCloudDataStoreValueChangeReason, string[]> KeyValueStoreDidChangeExternallyEvent;
 
-        bool isInitialised;
+        static bool isInitialised;
 
         static string StorePath
         {
@@ -69,14 +69,15 @@ namespace VoxelBusters.NativePlugins
 
         /// <summary>
         /// Host hook: writes the JSON object's key/value pairs as another device would (a value
-        /// that is not a string is stored as its JSON text) and raises the external-change event.
+        /// that is not a string is stored as its JSON text) and, once this device's store is
+        /// initialised, raises the external-change event.
         /// </summary>
         public static void WriteExternally(string jsonObject)
         {
             Dictionary<string, string> _pairs = JObject.Parse(jsonObject).Properties().ToDictionary(
                 _p => _p.Name, _p => _p.Value.Type == JTokenType.String ? (string)_p.Value : _p.Value.ToString(Formatting.None));
             Write(_pairs);
-            if (KeyValueStoreDidChangeExternallyEvent != null)
+            if (isInitialised && KeyValueStoreDidChangeExternallyEvent != null)
                 KeyValueStoreDidChangeExternallyEvent(eCloudDataStoreValueChangeReason.SERVER, _pairs.Keys.ToArray());
         }
     }

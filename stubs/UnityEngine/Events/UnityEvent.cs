@@ -1,10 +1,9 @@
-// Stand-in for Unity's UnityEvent and UnityAction: listener lists called in the order they were added.
+// Stand-in for Unity's UnityEvent and UnityAction: listeners called in the order they were added.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
@@ -13,29 +12,18 @@ namespace UnityEngine.Events
         readonly List<Delegate> _listeners = new List<Delegate>();
 
         protected void Add(Delegate call) { _listeners.Add(call); }
-        protected void Remove(Delegate call) { _listeners.Remove(call); }
         protected Delegate[] Listeners { get { return _listeners.ToArray(); } }
-        public void RemoveAllListeners() { _listeners.Clear(); }
-    }
-
-    public class UnityEvent : UnityEventBase
-    {
-        public void AddListener(UnityAction call) { Add(call); }
-        public void RemoveListener(UnityAction call) { Remove(call); }
-        public void Invoke() { foreach (UnityAction a in Listeners) a(); }
     }
 
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { Remove(call); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in Listeners) a(arg0); }
     }
 
     public class UnityEvent<T0, T1, T2> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1, T2> call) { Add(call); }
-        public void RemoveListener(UnityAction<T0, T1, T2> call) { Remove(call); }
         public void Invoke(T0 arg0, T1 arg1, T2 arg2) { foreach (UnityAction<T0, T1, T2> a in Listeners) a(arg0, arg1, arg2); }
     }
 }

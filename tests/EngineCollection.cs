@@ -1,0 +1,4 @@
+using Xunit;
+
+[CollectionDefinition("Engine")]
+public class EngineCollection {}
