@@ -83,9 +83,8 @@ public class DailyRewardPopup : PopupBase
         {
             percentMax += valuePercents[i].per;
         }
-        // The float Range is inclusive on both ends, so the roll falls between 1 and the weight
-        // total plus one.
-        copyVal = Random.Range(1, percentMax + 1);
+        // The roll falls between 0 and the weight total, so the walk below always lands on an entry.
+        copyVal = Random.Range(0, percentMax);
         Debug.Log(copyVal);
         for (int i = 0; i < valuePercents.Count; i++)
         {

@@ -124,6 +124,7 @@ public class CoinRulesTests
     static void Start()
     {
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", new GameRun().dataDir);
+        Environment.SetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE", "English");
         EngineHost.Reset();
         Debug.unityLogger.logEnabled = false;
         GameDataManager.userInfoCache = new UserInfo { currentLan = 1 };

@@ -31,6 +31,8 @@ public sealed class GameRun
         };
         info.Environment["UNITY_PERSISTENT_DATA_PATH"] = dataDir;
         info.Environment["UNITY_SYSTEM_LANGUAGE"] = "English";
+        // The promo downloads go to a folder of this test, never to the network.
+        info.Environment["UNITY_WWW_ROOT"] = Path.Combine(dataDir, "www");
         if (env != null)
             foreach (var pair in env)
                 info.Environment[pair.Key] = pair.Value;

@@ -37,7 +37,7 @@ public class ServiceJobsTests
     }
 
     [Fact]
-    public void Leaderboard_ShowsTheLanguageBoardReportsAFirstClearAndSignOutSkipsTheNextSignIn()
+    public void Leaderboard_ShowsTheLanguageBoardReportsAFirstClearAndSignOutSkipsTheNextSignInAndCloud()
     {
         var run = new GameRun();
         Save(run, 1, 1);
@@ -45,9 +45,12 @@ public class ServiceJobsTests
         Assert.Contains("[Leaderboard] score leaderboard_en 1", first);
         Assert.Contains("[GameServices] signed out", first);
 
-        var next = Answers(Play(run, "wait 6\ntap Main ShowRanking"));
+        string store = Path.Combine(run.dataDir, "CloudKeyValueStore.json");
+        File.Delete(store);
+        var next = Answers(Play(run, "wait 6\ntap StageMenu OnPressedSettingPopup\ntap SettingPopup OnPressedSoundBtn\ntap Main ShowRanking"));
         Assert.DoesNotContain("signed in", next[0].text);
-        Assert.Contains("[GameServices] signed in\n[Leaderboard] show leaderboard_en\n", next[1].text);
+        Assert.False(File.Exists(store));
+        Assert.Contains("[GameServices] signed in\n[Leaderboard] show leaderboard_en\n", next[3].text);
     }
 
     [Fact]
