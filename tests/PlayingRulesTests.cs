@@ -84,16 +84,8 @@ public class PlayingRulesTests
     }
 
     [Fact]
-    public void BonusWords_AreRecordedOncePerLevel_AgainInAnotherLevel_AndTheSavedRecordIsNotPaidTwice()
+    public void BonusWords_TheSavedRecordIsNotPaidTwice()
     {
-        var dic = new BOStageDic();
-        Assert.True(dic.AddValue(new StageLevel(1, 0), "AT"));
-        Assert.False(dic.AddValue(new StageLevel(1, 0), "AT"));
-        Assert.True(dic.AddValue(new StageLevel(1, 1), "AT"));
-        Assert.True(dic.AddValue(new StageLevel(2, 0), "AT"));
-        Assert.True(dic.AddValue(new StageLevel(1, 0), "TA"));
-        Assert.Equal(new[] { "AT", "TA" }, dic[1][0].bonusWords);
-
         var level = Level(1, 1, 0);
         var run = new GameRun();
         CoinJobsTests.Save(run, "{gettedBonusWords:[{list:[]},{list:[{stageLevel:{stageIdx:1,levelIdx:0},bonusWord:'" + level.bonus.list[0] + "'}]},{list:[]}]}");

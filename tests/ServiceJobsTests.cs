@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NewCrossPromotion;
@@ -234,18 +233,7 @@ public class ServiceJobsTests
     /// </summary>
     internal static string Solve(int stage, int level)
     {
-        EngineHost.Reset();
-        var data = new GameObject("data").AddComponent<ProtectedPromplems>();
-        data.PreInit();
-        var found = data.allStageData[1][stage].list[level];
-        var drags = new StringBuilder();
-        foreach (string word in found.answers.list)
-        {
-            var blocks = new List<int>();
-            foreach (char letter in word)
-                blocks.Add(Enumerable.Range(0, found.map.Length).First(i => found.map[i] == letter && !blocks.Contains(i)));
-            drags.Append("drag ").Append(string.Join(" ", blocks)).Append('\n');
-        }
-        return drags.ToString();
+        var found = PlayingJobsTests.Level(1, stage, level);
+        return string.Concat(found.answers.list.Select(word => PlayingJobsTests.Spell(found, word)));
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Animator (engine not available here): clips are art and are not played;
-// the state is recorded and the animation events the scene registered with AddEvent are called on
-// the object's components that many (scaled) seconds after their state is played.
+// the animation events the scene registered with AddEvent are called on the object's components
+// that many (scaled) seconds after their state is played.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,8 +10,6 @@ namespace UnityEngine
         class AnimEvent { public string state, method; public float time; }
 
         readonly List<AnimEvent> events = new List<AnimEvent>(), pending = new List<AnimEvent>();
-
-        public string currentState;
 
         public void AddEvent(string state, float time, string method)
         {
@@ -23,7 +21,6 @@ namespace UnityEngine
 
         void Enter(string state)
         {
-            currentState = state;
             pending.Clear();
             foreach (AnimEvent e in events)
                 if (e.state == state) pending.Add(new AnimEvent { method = e.method, time = e.time });

@@ -21,7 +21,6 @@ namespace UnityEngine
         }
 
         public static void Log(object message) { Print("Log", message); }
-        public static void LogWarning(object message) { Print("Warning", message); }
         public static void LogError(object message) { Print("Error", message); }
         public static void LogFormat(string format, params object[] args) { Print("Log", string.Format(format, args)); }
     }

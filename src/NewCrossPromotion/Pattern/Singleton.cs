@@ -3,19 +3,10 @@ using UnityEngine;
 namespace NewCrossPromotion.Pattern
 {
     /// <summary>
-    /// Instance is the scene's existing object of type T, inactive ones included, looked up when
-    /// first asked and again once that object is destroyed.
+    /// The promotion package's name for RenneVio's scene singleton: Instance is the scene's
+    /// existing object of type T.
     /// </summary>
-    public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
+    public class Singleton<T> : RenneVio.Patterns.Singleton<T> where T : MonoBehaviour
     {
-        private static T instance;
-
-        public static T Instance {
-            get {
-                if(instance == null)
-                    instance = FindObjectOfType<T>(true);
-                return instance;
-            }
-        }
     }
 }
