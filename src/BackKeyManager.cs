@@ -20,7 +20,7 @@ public class BackKeyManager : RenneVio.Patterns.Singleton<BackKeyManager>
         isEnable = true;
     }
 
-    void FixedUpdate()
+    void Update()
     {
         // Each branch returns once it has handled the press, so a single back press closes only
         // one layer.

@@ -188,8 +188,8 @@ public class BonusWordPopup : PopupBase
             textPool.PopList[i].recTr.anchoredPosition = new Vector2(xLength, -20 + lineCount * -80);
             idx.y = i + 1; ;
         }
-        // The content height grows by 50 per extra row.
-        content.sizeDelta = new Vector2(content.sizeDelta.x, 120 + lineCount * 50);
+        // The content height grows by 80 per extra row, the row spacing above.
+        content.sizeDelta = new Vector2(content.sizeDelta.x, 120 + lineCount * 80);
     }
 
     /// <summary>

@@ -78,6 +78,8 @@ public class CloudServiceManager
             if (key == SaveDataType.UserInfo.ToString())
             {
                 var cloudUserInfo = GetCloudUserInfo();
+                if (cloudUserInfo == null)
+                    continue;
                 var localUserInfo = GameDataManager.userInfoCache;
 
                 var cloudClearedStage = new int[3];

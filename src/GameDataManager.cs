@@ -103,6 +103,7 @@ public class UserInfo : DataBase
         isPlayedTutorial4 = userInfo.isPlayedTutorial4;
         isPlayServiceFailed = userInfo.isPlayServiceFailed;
         isHintFirst = userInfo.isHintFirst;
+        isInterFirst = userInfo.isInterFirst;
 
         isBgmOn = userInfo.isBgmOn;
         isSfxOn = userInfo.isSfxOn;

@@ -155,6 +155,7 @@ public class LevelClearPopup : PopupBase{
     }
 
     public override void OnPressedCloseButton(){
+        if(!isBackkeyOn)return;
        base.OnPressedCloseButton();
       
         if(RenneVio.Patterns.Singleton<SolvingArea>.Instance.IsStageClear()){

@@ -8,8 +8,8 @@ using RenneVio.Patterns;
 using RenneVio.Sdb;
 
 /// <summary>
-/// Schedules one-shot reminders from the CommonSetting day intervals while the app is backgrounded,
-/// and clears them once it returns.
+/// Schedules one-shot reminders from the CommonSetting day intervals at start and when the app is
+/// backgrounded, and clears them once it returns.
 /// </summary>
 public class NotificationManager : Singleton<NotificationManager>
 {
@@ -26,9 +26,9 @@ public class NotificationManager : Singleton<NotificationManager>
                                                                 NotificationType.Badge |
                                                                 NotificationType.Sound);
 
+        _isInit = true;
         CancelAll();
         SetLocalNotifications();
-        _isInit = true;
     }
 
     /// <summary>
@@ -93,10 +93,11 @@ public class NotificationManager : Singleton<NotificationManager>
             return;
         }
 
-        // Reminders exist only while the app is in the background. Returning cancels them and
-        // resets the badge to 0.
+        // Going to the background cancels before rescheduling, so the reminders of the start are
+        // not doubled. Returning cancels them and resets the badge to 0.
         if(pause)
         {
+            CancelAll();
             SetLocalNotifications();
         }
         else

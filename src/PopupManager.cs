@@ -143,11 +143,13 @@ public class PopupManager : Singleton<PopupManager>
         PopupStack.Pop();
         IsTransition = false;
 
-        // When the last popup closes and one is queued, that one opens and the return skips
-        // PopDimming.
+        // When the last popup closes and one is queued, that one opens. A dimmed popup that
+        // follows a dimmed one keeps its dimming; otherwise the dimming goes.
         if (PopupStack.Count == 0 && PopupQueue.Count > 0)
         {
             PopupType nextPopup = PopupQueue.Dequeue();
+            if (_popupDic[hidingPopup].isDimming && !(IsInPopupDic(nextPopup) && _popupDic[nextPopup].isDimming))
+                PopDimming();
             ShowPopup(nextPopup);
             yield break;
         }

@@ -115,11 +115,12 @@ public class PlayingJobsTests
     }
 
     [Fact]
-    public void LevelClear_AFirstClearAddsFiveToTheGauge_NextGoesToTheNextLevel()
+    public void LevelClear_AFirstClearAddsFiveToTheGauge_CloseWaitsForTheIntro_NextGoesToTheNextLevel()
     {
         var run = new GameRun();
         CoinJobsTests.Save(run, "{}");
-        var s = Shows(run.Play("wait 6\n" + Fly + Solve(1, 0) + "wait 6\nshow\ntap LevelClearPopup OnPressedNextBtn\nwait 2\nshow"));
+        var s = Shows(run.Play("wait 6\n" + Fly + Solve(1, 0) + "wait 3\ntap LevelClearPopup OnPressedCloseButton\nwait 1\nshow\n"
+            + "wait 2\ntap LevelClearPopup OnPressedNextBtn\nwait 2\nshow"));
         Assert.Contains("popups: LEVEL_CELAR\ncoins: 100\n", s[0]);
         Assert.Contains("levelTxt = Level 1\ntext: PopupCanvas/LevelClearPopup/gaugeTxt = 5%", s[0]);
         Assert.Contains("popups: none", s[1]);

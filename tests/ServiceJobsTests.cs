@@ -53,14 +53,17 @@ public class ServiceJobsTests
     }
 
     [Fact]
-    public void Reminders_ScheduledInTheBackgroundAndCancelledOnReturn()
+    public void Reminders_ScheduledAtStartAndInTheBackgroundAndCancelledOnReturn()
     {
         var answers = Answers(Play(new GameRun(), "wait 6\npause\nresume\npause\nquit"));
         string scheduled = string.Concat(new[] { 1, 3, 7 }.Select(days => "[Notification] scheduled "
             + DateTime.Now.AddDays(days).ToString("yyyy-MM-dd") + " Ready for today's word trip?\n"));
-        Assert.Equal(scheduled, Reminders(answers[1].text));
-        Assert.Equal("[Badge] 0\n[Notification] cleared\n[Notification] cancelled 3\n", Reminders(answers[2].text));
-        Assert.Equal("[Badge] 0\n[Notification] cleared\n[Notification] cancelled 3\n" + scheduled, Reminders(answers[4].text));
+        string cancelled = "[Badge] 0\n[Notification] cleared\n[Notification] cancelled ";
+        Assert.Equal(cancelled + "0\n" + scheduled, Reminders(answers[0].text));
+        Assert.Equal(cancelled + "3\n" + scheduled, Reminders(answers[1].text));
+        Assert.Equal(cancelled + "3\n", Reminders(answers[2].text));
+        Assert.Equal(cancelled + "0\n" + scheduled, Reminders(answers[3].text));
+        Assert.Equal(cancelled + "3\n" + scheduled, Reminders(answers[4].text));
     }
 
     [Fact]
@@ -98,16 +101,18 @@ public class ServiceJobsTests
     }
 
     [Fact]
-    public void CrossBanner_ShowsABoundModelAndOpensItsLink()
+    public void CrossBanner_KeepsItsLayoutPlaceShowsABoundModelAndOpensItsLink()
     {
         EngineHost.Reset();
         var banner = (CrossBanner)SceneBuilder.Build(typeof(CrossBanner), "CrossBanner", null, 0);
+        var rect = banner.GetComponent<RectTransform>();
+        rect.anchoredPosition = new Vector2(30f, -200f);
         banner.BindResources(new BannerModel { appIcon = new Sprite(), bannerBg = new Sprite(),
             andLink = "market://details?id=banner", iosLink = "https://apps.apple.com/app/id2" });
         banner.SetPrePosition();
+        Assert.Equal(new Vector2(30f, -200f), rect.anchoredPosition);
         banner.StartCoroutine(banner.ShowBanner());
-        var rect = banner.GetComponent<RectTransform>();
-        Assert.Equal(-960f, rect.anchoredPosition.x);
+        Assert.Equal(new Vector2(-960f, -200f), rect.anchoredPosition);
         EngineHost.Wait(0.5f);
         Assert.Equal(0f, rect.anchoredPosition.x);
 

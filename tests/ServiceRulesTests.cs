@@ -43,4 +43,23 @@ public class ServiceRulesTests
         Assert.Contains("no active CrossIntersitial", output);
         Assert.DoesNotContain("[Video]", output);
     }
+
+    [Fact]
+    public void PromoSite_WindowsLineEndsAndHyphenatedNamesRead_AChineseDeviceUsesTheChineseRegion()
+    {
+        var run = new GameRun();
+        Save(run, 1, 0);
+        const string bucket = "www/new-mpcrosspromotion-cn/";
+        run.WriteFile(bucket + "app_list/WordGame/promote_list.txt", "-inter\r\nPic-App\r\n-video\r\nClip-App");
+        foreach (string res in new[] { "inter/Pic-App/", "video/Clip-App/" })
+        {
+            run.WriteFile(bucket + "res/" + res + "app_link.txt", "market://details?id=pic\r\nhttps://apps.apple.com/app/id1");
+            run.WriteFile(bucket + "res/" + res + "content.png", "PNG");
+            run.WriteFile(bucket + "res/" + res + "btn_play.png", "PNG");
+        }
+        string output = run.Play("wait 6\ntap CrossIntersitial OnPressedInter", new System.Collections.Generic.Dictionary<string, string> {
+            ["UNITY_WWW_ROOT"] = System.IO.Path.Combine(run.dataDir, "www"), ["UNITY_SYSTEM_LANGUAGE"] = "ChineseSimplified" });
+        Assert.Contains("[Video] play https://s3-ap-southeast-1.amazonaws.com/new-mpcrosspromotion-cn/res/video/Clip-App/content.mp4", output);
+        Assert.Contains("[OpenURL] market://details?id=pic\n", output);
+    }
 }

@@ -27,7 +27,11 @@ namespace NewCrossPromotion
 
         public void BindResources(BannerModel model)
         {
-            _rectTrs = GetComponent<RectTransform>();
+            if (_rectTrs == null)
+            {
+                _rectTrs = GetComponent<RectTransform>();
+                _oriAnchoredPos = _rectTrs.anchoredPosition;
+            }
             _model = model;
             _bannerBg.AttachAndSetNative(model.bannerBg);
             _appIcon.AttachAndSetNative(model.appIcon);
@@ -37,9 +41,8 @@ namespace NewCrossPromotion
         {
             gameObject.SetActive(true);
 
-            // The original anchored position is captured only on the first call that finds no
-            // cached RectTransform. If BindResources ran first, _oriAnchoredPos stays at its
-            // default zero.
+            // The original anchored position is captured by whichever of this and BindResources
+            // first caches the RectTransform.
             if (_rectTrs == null)
             {
                 _rectTrs = GetComponent<RectTransform>();

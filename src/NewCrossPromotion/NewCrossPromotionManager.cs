@@ -35,8 +35,7 @@ namespace NewCrossPromotion
         /// </summary>
         Sprite _curDownloadSprite;
         /// <summary>
-        /// This class only ever sets it to true, so once the list download fails, every later init
-        /// also stops after the list.
+        /// Set when the list download fails; each init starts it over.
         /// </summary>
         bool downFail;
         [SerializeField] CrossIntersitial _crossIntersitial;
@@ -69,6 +68,7 @@ namespace NewCrossPromotion
         public IEnumerator InitNewCrossPromotionManager(bool interShow = false, bool videoShow = false, bool bannerVideoShow = false) {
             // Rebuilt on every init so app names from an earlier call are not added twice.
             InitCrossAppDic();
+            downFail = false;
             appName = string.IsNullOrEmpty(appName) ? Application.productName : appName;
             // Every step below depends on the per-type app lists that this call fills.
             yield return DownloadPromoList(appName);
@@ -76,14 +76,14 @@ namespace NewCrossPromotion
                 yield break;
             }
             // Inter 다운로드
-            if(downInter) {
+            if(downInter && _crossIntersitial != null) {
                 // The model is created before its download starts, and IsDownDone decides whether
                 // it can be used. Until then the Show calls return early.
                 CurInterModel = new InterModel();
                 yield return DownloadInter(interShow);
             }
             // Video 다운로드
-            if(downVideo) {
+            if(downVideo && _crossVideo != null) {
                 CurVideoModel = new VideoModel();
                 yield return PrepareCrossVideo(videoShow);
             }
@@ -93,7 +93,7 @@ namespace NewCrossPromotion
                 yield return DownloadBanner();
             }
             // BannerVideo 다운로드
-            if(downBannerVideo) {
+            if(downBannerVideo && _bannerVideo != null) {
                 CurBannerVideoModel = new BannerVideoModel();
                 yield return PrepareBannerVideo(bannerVideoShow);
             }
@@ -191,9 +191,8 @@ namespace NewCrossPromotion
             CrossPromoType curCpType = CrossPromoType.none;
             foreach(var p in arrPromoList)
             {
-                // A "-" anywhere in the line makes it a header, so an app name containing a hyphen
-                // is read as a section name.
-                if(p.Contains("-"))
+                // A line that starts with "-" is a header, so an app name may contain a hyphen.
+                if(p.StartsWith("-"))
                 {
                     var curTypeStr = p.Substring(1);
                     // A name that is not a CrossPromoType member makes Enum.Parse throw. A member
@@ -389,28 +388,33 @@ namespace NewCrossPromotion
             // Cleared first so a failed request leaves "" instead of the previous file's text.
             _curDownloadString = "";
             // The timestamp query makes each request a new URL, so a cached copy is not reused.
-            WWW wwwTXT = new WWW(downloadUrl + NewCrossPromotionUtil.GetTimeStamp());
+            using WWW wwwTXT = new WWW(downloadUrl + NewCrossPromotionUtil.GetTimeStamp());
             yield return wwwTXT;
             // Zero bytes downloaded is the only failure check made on the response.
             if(wwwTXT.bytesDownloaded == 0) {
                 Debug.LogError("Download Fail.., link: " + downloadUrl);
                 yield break;
             }
-            _curDownloadString = wwwTXT.text;
+            // Windows line endings are read as plain newlines by the line splits.
+            _curDownloadString = wwwTXT.text.Replace("\r\n", "\n");
         }
 
         // 스프라이트 다운로드, 데이터가 없을 경우에는 null로 초기화 (다운로드 하기 전에 스프라이트 비우고 시작)
         IEnumerator DownloadImage(string downloadUrl) {
             // Cleared first so a failed request leaves null instead of the previous sprite.
             _curDownloadSprite = null;
-            WWW wwwIMG = new WWW(downloadUrl + NewCrossPromotionUtil.GetTimeStamp());
+            using WWW wwwIMG = new WWW(downloadUrl + NewCrossPromotionUtil.GetTimeStamp());
             yield return wwwIMG;
             if(wwwIMG.bytesDownloaded == 0) {
                 Debug.LogError("Download Fail.., link: " + downloadUrl);
                 yield break;
             }
             // sprite 셋팅
-            var texture = new Texture2D(wwwIMG.texture.width, wwwIMG.texture.height, TextureFormat.DXT5, false, true);
+            // Each read of wwwIMG.texture makes a new texture, so it is read once, for the size, and
+            // destroyed.
+            var downTexture = wwwIMG.texture;
+            var texture = new Texture2D(downTexture.width, downTexture.height, TextureFormat.DXT5, false, true);
+            Destroy(downTexture);
             texture.anisoLevel = 0;
             texture.filterMode = FilterMode.Bilinear;
             wwwIMG.LoadImageIntoTexture(texture);

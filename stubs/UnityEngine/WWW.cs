@@ -1,6 +1,6 @@
 // Stand-in for Unity's WWW download: http(s) through HttpClient on a background task, or, when the
 // setting UNITY_WWW_ROOT names a folder, the URL's path (query dropped) read from that folder at once.
-// A failed download has an error and no bytes.
+// A failed download has an error and no bytes; Dispose drops the bytes.
 using System;
 using System.IO;
 using System.Net;
@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         static readonly HttpClient client = new HttpClient();
 
@@ -72,6 +72,8 @@ namespace UnityEngine
         }
 
         public void LoadImageIntoTexture(Texture2D tex) { tex.LoadPng(_bytes); }
+
+        public void Dispose() { _bytes = new byte[0]; }
 
         public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
     }

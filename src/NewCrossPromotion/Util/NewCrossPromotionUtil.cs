@@ -37,6 +37,7 @@ namespace NewCrossPromotion.Util
                     endPoint = "";
                     break;
                 case SystemLanguage.Chinese:
+                case SystemLanguage.ChineseSimplified:
                     endPoint = "-ap-southeast-1";
                     break;
                 case SystemLanguage.Japanese:
@@ -65,6 +66,7 @@ namespace NewCrossPromotion.Util
                 case SystemLanguage.English:
                     bucketName = "new-mpcrosspromotion-us/";
                     break;
+                case SystemLanguage.Chinese:
                 case SystemLanguage.ChineseSimplified:
                     bucketName = "new-mpcrosspromotion-cn/";
                     break;
