@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Xunit;
 using static ServiceJobsTests;
@@ -57,8 +59,8 @@ public class ServiceRulesTests
             run.WriteFile(bucket + "res/" + res + "content.png", "PNG");
             run.WriteFile(bucket + "res/" + res + "btn_play.png", "PNG");
         }
-        string output = run.Play("wait 6\ntap CrossIntersitial OnPressedInter", new System.Collections.Generic.Dictionary<string, string> {
-            ["UNITY_WWW_ROOT"] = System.IO.Path.Combine(run.dataDir, "www"), ["UNITY_SYSTEM_LANGUAGE"] = "ChineseSimplified" });
+        string output = run.Play("wait 6\ntap CrossIntersitial OnPressedInter", new Dictionary<string, string> {
+            ["UNITY_WWW_ROOT"] = Path.Combine(run.dataDir, "www"), ["UNITY_SYSTEM_LANGUAGE"] = "ChineseSimplified" });
         Assert.Contains("[Video] play https://s3-ap-southeast-1.amazonaws.com/new-mpcrosspromotion-cn/res/video/Clip-App/content.mp4", output);
         Assert.Contains("[OpenURL] market://details?id=pic\n", output);
     }
