@@ -54,9 +54,6 @@ public class AnswerCell : MPObject, IManagedObject
 	/// </summary>
 	public void Init(string _myText)
 	{
-		var col = Color.black;
-		col.a = 0.5f;
-
 		myText = _myText;
 		textObj[0].text = myText;
 		textObj[1].text = myText;

@@ -42,8 +42,6 @@ public class BonusText : UIObject, IManagedObject
 
 	public void OnPressedText()
 	{
-		var info = GameDataManager.userInfoCache;
-
 		DictionaryPopup.Instance.AddDictionaryTxt(myWord);
 		DictionaryScrollView.Instance.OnPressedDicText(myWord);
 	}

@@ -86,7 +86,6 @@ public class BonusWordPopup : PopupBase
         base.PreInit();
 
         // 팝업을 pooled 오브젝트로 생성할 경우, 여기서 생성 (OnEnable은 지속적으로 호출됨.)
-        UserInfo userInfo = GameDataManager.userInfoCache;
         textPool = new ObjectPool<BonusText>(textPrefab, "BonusText", content, 20);
 
         // 각종 이벤트 및 리스너 등록
@@ -186,7 +185,7 @@ public class BonusWordPopup : PopupBase
                 xLength = 0;
             }
             textPool.PopList[i].recTr.anchoredPosition = new Vector2(xLength, -20 + lineCount * -80);
-            idx.y = i + 1; ;
+            idx.y = i + 1;
         }
         // The content height grows by 80 per extra row, the row spacing above.
         content.sizeDelta = new Vector2(content.sizeDelta.x, 120 + lineCount * 80);

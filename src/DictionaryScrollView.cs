@@ -96,7 +96,6 @@ public class DictionaryScrollView : GridAdapter<GridParams, DictionaryViewsHolde
     {
         // Cells built before DicScrollInit or after DicScrollRelease are left as they are.
         if (!isInit) return;
-        DictionaryCellModel model = dicCellData[viewsHolder.ItemIndex];
         viewsHolder.dicCell.Init(viewsHolder.ItemIndex, OnPressedDicText);
     }
     #endregion GridAdapter implementation

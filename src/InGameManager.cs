@@ -114,7 +114,7 @@ public class InGameManager : SceneBase
 
     public void GetAdReward()
     {
-        CoinManager.Instance.UpdateCoinUI(SdbManager.GetSdbOrNull<CommonSetting>().adReward, (Vector2)adsBtn.position, 0.5f, 0.0f, 0.0f);
+        CoinManager.Instance.UpdateCoinUI(SdbManager.GetSdbOrNull<CommonSetting>().adReward, adsBtn.position, 0.5f, 0.0f, 0.0f);
     }
 
     public void AdsBtnChange(bool _isOn)

@@ -37,7 +37,6 @@ public class LevelCell : MonoBehaviour {
         }
     }
     public void InitLevelCell(int cellIdx, Action<int> onPressedLevelAction) {
-        var menu = LevelMenu.Instance;
         UserInfo userInfo = GameDataManager.userInfoCache;
         CellIdx = cellIdx;
         _buttonAction = onPressedLevelAction;

@@ -28,9 +28,8 @@ public class ProtectedPromplems : Singleton<ProtectedPromplems>
                 TextAsset asset = Resources.Load("key") as TextAsset;
                 Debug.Log("asset: " + asset);
                 Debug.Log("bytes: " + asset.bytes);
-                string temp = Encoding.Unicode.GetString(asset.bytes);
-                _key = temp;
-                return temp;
+                _key = Encoding.Unicode.GetString(asset.bytes);
+                return _key;
             }
             return _key;
         }

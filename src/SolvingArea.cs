@@ -224,7 +224,7 @@ public class SolvingArea : Singleton<SolvingArea>
             {
                 Singleton<SoundManager>.Instance.PlayEffect(EffectSound.Bonus);
                 currentText.BonusAnim();
-                CoinManager.Instance.UpdateCoinUI(SdbManager.GetSdbOrNull<CommonSetting>().bonusReward, (Vector2)currentText.transform.position);
+                CoinManager.Instance.UpdateCoinUI(SdbManager.GetSdbOrNull<CommonSetting>().bonusReward, currentText.transform.position);
                 BonusWordPopup.Instance.CheckOverBonusDictionary();
             }
             else
@@ -341,7 +341,7 @@ public class SolvingArea : Singleton<SolvingArea>
         {
             if (row.HintOpen(i, true))
             {
-                CoinManager.Instance.UpdateCoinUI(-hintCost, (Vector2)hintBtn.transform.position);
+                CoinManager.Instance.UpdateCoinUI(-hintCost, hintBtn.transform.position);
                 hintList.Add(new Vector2(rowIdx, i));
                 GameDataManager.Instance.SaveUserCache();
                 return;

@@ -90,9 +90,6 @@ public class StageScrollView : MonoBehaviour, IEndDragHandler, IBeginDragHandler
     {
         countryDatas = SdbManager.GetSdbOrNull<CountryData>();
 
-        StageDic stageData = Singleton<ProtectedPromplems>.Instance.stageData;
-        List<CountryClass> countryList = countryDatas.countryDatas;
-
         // One page is one canvas-width wide, measured against a 1080x1920 reference resolution.
         objectSpace = (int)DeviceUtil.GetResolutionCanvasSize(new Vector2(1080f, 1920f), -1).x;
 
@@ -122,10 +119,6 @@ public class StageScrollView : MonoBehaviour, IEndDragHandler, IBeginDragHandler
     public void InitStageScrollView(int startIdx = 0)
     {
         RefreshData();
-
-        var stageData = Singleton<ProtectedPromplems>.Instance.stageData;
-        var countryData = SdbManager.GetSdbOrNull<CountryData>().countryDatas;
-        var userInfo = GameDataManager.userInfoCache;
 
         currIdx = startIdx;
         nextIdx = startIdx;
@@ -160,11 +153,11 @@ public class StageScrollView : MonoBehaviour, IEndDragHandler, IBeginDragHandler
         for (int i = 0; i < stageData.Count + 1; i++)
         {
             // stageCount is zero when there is no stage data, which makes this a division by zero.
-            wayXPoints[i] = (float)(i) / (float)(stageData.Count);
+            wayXPoints[i] = (float)i / stageData.Count;
 
             // Cell centres sit at the odd halves of each page: with 3 pages the percents are 1/6,
             // 3/6, 5/6 of the content width.
-            float percent = (float)idx / (float)((stageData.Count + 1) * 2);
+            float percent = (float)idx / ((stageData.Count + 1) * 2);
             var pos = new Vector2(percent * content.sizeDelta.x, -400.0f);
             cellLocalPosList.Add(pos);
 
@@ -177,9 +170,6 @@ public class StageScrollView : MonoBehaviour, IEndDragHandler, IBeginDragHandler
         {
             if (i < stageData.Count)
             {
-                // stageData is keyed from 1, so the key is i + 1.
-                var stage = stageData[i + 1];
-
                 stageCellDataList.Add(new StageCellModel
                 {
                     countryData = countryDatas[i],

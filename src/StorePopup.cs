@@ -181,8 +181,6 @@ public class StorePopup : PopupBase
 
 	private void OnBuyedCoin(int idx)
 	{
-		var info = GameDataManager.userInfoCache;
-
 		var priceList = SdbManager.GetSdbOrNull<CommonSetting>().costValues;
 
 		// idx indexes costValues directly, so the billing side must report coin purchases in the

@@ -53,7 +53,7 @@ public class WordBlock : UIObject,IManagedObject {
     /// 1-based.
     /// </summary>
     public void Init(string setText,float angle) {        // 초기화 
-        showText.text = setText.ToString();
+        showText.text = setText;
         showText.font = fonts[GameDataManager.userInfoCache.currentLan];
         myText = setText;
         // stageIdx - 1 turns the 1-based stage into a list index.
@@ -88,7 +88,7 @@ public class WordBlock : UIObject,IManagedObject {
                 }
                 showText.rectTransform.anchoredPosition = new Vector2(0.0f,-10.0f);
                 break;
-            case 2://스페인어
+            case 2://일본어
                 if(SolvingArea.Instance.currStage.map.Length == 4) {
                     showText.transform.localScale = new Vector2(1.2f, 1.2f);
                 } else {

@@ -43,7 +43,6 @@ public class WorldMapScrollView : GridAdapter<GridParams, WorldMapViewsHolder>
             worldMapCellData[i] = CreateNewWorldMapCellModel(i);
         }
 
-        int worldMapWidth = (int)(worldMapCellData.Length / 3);
         contentTrs.anchoredPosition = new Vector2(0.0f, 0.0f);
         Refresh();
     }
@@ -55,10 +54,8 @@ public class WorldMapScrollView : GridAdapter<GridParams, WorldMapViewsHolder>
     /// </summary>
     protected override void UpdateCellViewsHolder(WorldMapViewsHolder viewsHolder)
     {
-        // Get data based on the item's index
         if (!isInit) return;
 
-        var item = worldMapCellData[viewsHolder.ItemIndex];
         viewsHolder.worldMapCell.InitWorldMapCell(viewsHolder.ItemIndex, OnPressedWorldMapButton);
     }
 
