@@ -18,7 +18,7 @@ public class AdManager : Singleton<AdManager>
     public Transform centerTrs;
     public AdListener adListener = new AdListener();
     public bool IsInit { get; private set; }
-    UnityEngine.Coroutine ChangeDelayCo;
+    Coroutine ChangeDelayCo;
     private Action _interEndAction;
     private Action _rewardSucess;
     private Action _rewardFail;

@@ -9,7 +9,7 @@ using RenneVio.Sdb;
 /// </summary>
 public class CurrentText : CanvasRootObject
 {
-    [SerializeField] UnityEngine.UI.Text currentTxt;
+    [SerializeField] Text currentTxt;
     [SerializeField] Image bgImg;
     [SerializeField] ContentSizeFitter fitter;
     [SerializeField] Font[] fonts;

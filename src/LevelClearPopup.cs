@@ -36,7 +36,7 @@ public class LevelClearPopup : PopupBase{
     [SerializeField]
     private Transform bannerVided;
 
-    private UnityEngine.Animator myAnim;
+    private Animator myAnim;
     private bool isBackkeyOn;
     private bool isBtnPress;
     private bool isUpdateGauge;
@@ -76,7 +76,7 @@ public class LevelClearPopup : PopupBase{
     /// </summary>
     public override void PreInit(){
         base.PreInit();
-        myAnim = GetComponent<UnityEngine.Animator>();
+        myAnim = GetComponent<Animator>();
 
         UpdateUserInfo();
         Singleton<Main>.Instance.updateUserInfo+=UpdateUserInfo;
@@ -87,11 +87,11 @@ public class LevelClearPopup : PopupBase{
 
     public override void Init(){
         base.Init();
-        var lists = RenneVio.Sdb.SdbManager.GetSdbOrNull<CountryData>().wowText;
+        var lists = SdbManager.GetSdbOrNull<CountryData>().wowText;
         // stageIdx is 1-based, so stage 1 reads countryDatas[0].
-        var country = RenneVio.Sdb.SdbManager.GetSdbOrNull<CountryData>().countryDatas[RenneVio.Patterns.Singleton<SolvingArea>.Instance.currSL.stageIdx-1];
+        var country = SdbManager.GetSdbOrNull<CountryData>().countryDatas[Singleton<SolvingArea>.Instance.currSL.stageIdx-1];
 
-        levelTxt.text = GameUtil.ReplaceXX(ScriptLocalization.levelButton, RenneVio.Patterns.Singleton<SolvingArea>.Instance.currSL.levelIdx+1);
+        levelTxt.text = GameUtil.ReplaceXX(ScriptLocalization.levelButton, Singleton<SolvingArea>.Instance.currSL.levelIdx+1);
         wowTxt.color = country.textColor;
         wowTxt.text = lists.GetRandom();
 
@@ -116,7 +116,7 @@ public class LevelClearPopup : PopupBase{
         // Back key, close and next are ignored until OnBackkey sets this flag again.
         isBackkeyOn = false;
         isBtnPress = false;
-        RenneVio.Patterns.Singleton<SoundManager>.Instance.PlayEffect(EffectSound.Clear);
+        Singleton<SoundManager>.Instance.PlayEffect(EffectSound.Clear);
         bannerVided.localScale = Vector2.zero;
         // Counts finished games for ShowInter's four-game threshold.
         userInfo.gameEndCount++;
@@ -132,39 +132,39 @@ public class LevelClearPopup : PopupBase{
         if(!isBackkeyOn)return;
         base.OnPressedCloseButton();
       
-        if(RenneVio.Patterns.Singleton<SolvingArea>.Instance.IsStageClear()){
-            RenneVio.Patterns.Singleton<PopupManager>.Instance.ShowPopup(PopupType.STAGE_CLEAR, true);
+        if(Singleton<SolvingArea>.Instance.IsStageClear()){
+            Singleton<PopupManager>.Instance.ShowPopup(PopupType.STAGE_CLEAR, true);
             return;
         }
        base.OnPressedCloseButton();
        ShowInter();
-        RenneVio.Patterns.Singleton<SolvingArea>.Instance.GoNextLevel();
+        Singleton<SolvingArea>.Instance.GoNextLevel();
     }
 
     public override void OnPressedBackKey(){
         if(!isBackkeyOn)return;
         base.OnPressedBackKey();
       
-        if(RenneVio.Patterns.Singleton<SolvingArea>.Instance.IsStageClear()){
-            RenneVio.Patterns.Singleton<PopupManager>.Instance.ShowPopup(PopupType.STAGE_CLEAR, true);
+        if(Singleton<SolvingArea>.Instance.IsStageClear()){
+            Singleton<PopupManager>.Instance.ShowPopup(PopupType.STAGE_CLEAR, true);
             return;
         }
         base.OnPressedBackKey();
         ShowInter();
-        RenneVio.Patterns.Singleton<SceneManager>.Instance.ChangeScene(SCENE_KIND.LEVEL);
+        Singleton<SceneManager>.Instance.ChangeScene(SCENE_KIND.LEVEL);
     }
 
     public override void OnPressedCloseButton(){
         if(!isBackkeyOn)return;
        base.OnPressedCloseButton();
       
-        if(RenneVio.Patterns.Singleton<SolvingArea>.Instance.IsStageClear()){
-            RenneVio.Patterns.Singleton<PopupManager>.Instance.ShowPopup(PopupType.STAGE_CLEAR, true);
+        if(Singleton<SolvingArea>.Instance.IsStageClear()){
+            Singleton<PopupManager>.Instance.ShowPopup(PopupType.STAGE_CLEAR, true);
             return;
         }
        base.OnPressedCloseButton();
        ShowInter();
-        RenneVio.Patterns.Singleton<SceneManager>.Instance.ChangeScene(SCENE_KIND.LEVEL);
+        Singleton<SceneManager>.Instance.ChangeScene(SCENE_KIND.LEVEL);
     }
 
     /// <summary>
@@ -179,7 +179,7 @@ public class LevelClearPopup : PopupBase{
         userInfo.gameCnt[userInfo.currentLan]++;
         
          gaugeParticle.Play();
-         RenneVio.Patterns.Singleton<SoundManager>.Instance.PlayEffect(EffectSound.Gauge);
+         Singleton<SoundManager>.Instance.PlayEffect(EffectSound.Gauge);
          giftGauge.DOValue(userInfo.gauges[userInfo.currentLan], 0.5f)
                                                  .OnComplete(()=>{
                                                     EndUpdateGauge();
@@ -214,7 +214,7 @@ public class LevelClearPopup : PopupBase{
 
     public void OnLuckyWheelPopup(){
        
-        RenneVio.Patterns.Singleton<PopupManager>.Instance.ShowPopup(PopupType.LUCKY_WHEEL);
+        Singleton<PopupManager>.Instance.ShowPopup(PopupType.LUCKY_WHEEL);
     }
 
     public void OnBackkey(){
@@ -222,7 +222,7 @@ public class LevelClearPopup : PopupBase{
     }
 
     public void GetCoin(){
-        var common = RenneVio.Sdb.SdbManager.GetSdbOrNull<CommonSetting>();
+        var common = SdbManager.GetSdbOrNull<CommonSetting>();
         CoinManager.Instance.UpdateCoinUI(common.gaugeReward, particlePos.position, 0.5f, 0f, 0f);
 
     }
@@ -235,7 +235,7 @@ public class LevelClearPopup : PopupBase{
         if(isBtnPress)return;
         isBtnPress = true;
         GetCoin();
-        RenneVio.Patterns.Singleton<PopupManager>.Instance.ShowPopup(PopupType.LUCKY_WHEEL, true);
+        Singleton<PopupManager>.Instance.ShowPopup(PopupType.LUCKY_WHEEL, true);
         Invoke("HideThisPopup",1f);
     }
 
@@ -243,31 +243,31 @@ public class LevelClearPopup : PopupBase{
         if(isBtnPress)return;
         isBtnPress = true;
         GetCoin();
-        RenneVio.Patterns.Singleton<PopupManager>.Instance.ShowPopup(PopupType.LUCKY_WHEEL, true);
+        Singleton<PopupManager>.Instance.ShowPopup(PopupType.LUCKY_WHEEL, true);
         Invoke("HideThisPopup",1f);
         
     }
 
     public void HideThisPopup(){
-        RenneVio.Patterns.Singleton<PopupManager>.Instance.PopHidePopup();
+        Singleton<PopupManager>.Instance.PopHidePopup();
     }
 
     public void SetReview(){
         // Asks for a rating once, when max progress reaches stage 1 level 20. The isReview flag is
         // saved so it never asks again.
         if(userInfo.maxSL[userInfo.currentLan]>=new StageLevel(1,20)&&!GameDataManager.userInfoCache.isReview){
-            RenneVio.Patterns.Singleton<NotificationManager>.Instance.TestRateApp();
+            Singleton<NotificationManager>.Instance.TestRateApp();
             GameDataManager.userInfoCache.isReview = true;
             GameDataManager.Instance.SaveUserCache();
         }
     }
 
     public void PlaySound(){
-        RenneVio.Patterns.Singleton<SoundManager>.Instance.PlayEffect(EffectSound.GiftBox);
+        Singleton<SoundManager>.Instance.PlayEffect(EffectSound.GiftBox);
     }
 
     public void PlayFullSound(){
-        RenneVio.Patterns.Singleton<SoundManager>.Instance.PlayEffect(EffectSound.FullGauge);
+        Singleton<SoundManager>.Instance.PlayEffect(EffectSound.FullGauge);
     }
 
     /// <summary>
@@ -285,13 +285,13 @@ public class LevelClearPopup : PopupBase{
                 return;
             }
         }
-       if(userInfo.gameEndCount >= 4 && RenneVio.Patterns.Singleton<AdManager>.Instance.IsInit && IronSource.Agent.isInterstitialReady()){
+       if(userInfo.gameEndCount >= 4 && Singleton<AdManager>.Instance.IsInit && IronSource.Agent.isInterstitialReady()){
             userInfo.gameEndCount = 0;
            GameDataManager.Instance.SaveUserCache();
-          if(!RenneVio.Patterns.Singleton<Main>.Instance.commonSetting.isForTestFlight)
-            RenneVio.Patterns.Singleton<AdManager>.Instance.ShowInterstitial(null);
+          if(!Singleton<Main>.Instance.commonSetting.isForTestFlight)
+            Singleton<AdManager>.Instance.ShowInterstitial(null);
        }
-       else if(RenneVio.Patterns.Singleton<AdManager>.Instance.IsInit){
+       else if(Singleton<AdManager>.Instance.IsInit){
           IronSource.Agent.loadInterstitial();
        }
     }
@@ -305,7 +305,7 @@ public class LevelClearPopup : PopupBase{
     /// before a new one starts.
     /// </summary>
     public void PlayBannerVideo(){
-        if(RenneVio.Patterns.Singleton<SolvingArea>.Instance.IsStageClear()) {
+        if(Singleton<SolvingArea>.Instance.IsStageClear()) {
             return;
         } 
         NewCrossPromotion.Pattern.Singleton<NewCrossPromotion.NewCrossPromotionManager>.Instance.ShowBannerVideo();

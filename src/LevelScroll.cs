@@ -13,7 +13,7 @@ public class LevelScroll : GridAdapter<GridParams,LevelViewsHolder>
     private RectTransform contentTrs;
 
     private bool isInit;
-    private LevelMenu LevelMenu;
+    private LevelMenu levelMenu;
     private RectTransform recTr;
 
     public LevelCellModel[] levelCellData { get; private set; }
@@ -21,7 +21,7 @@ public class LevelScroll : GridAdapter<GridParams,LevelViewsHolder>
     public void LevelScrollPreInit() {
         // Placeholder count until RefreshLevelScrollView reads the real one.
         _CellsCount = 100;
-        LevelMenu = global::LevelMenu.Instance;
+        levelMenu = LevelMenu.Instance;
     }
 
     public void LevelScrollInit() {
@@ -35,7 +35,7 @@ public class LevelScroll : GridAdapter<GridParams,LevelViewsHolder>
 
     public void RefreshLevelScrollView( ) {
         // Here the stage indexes stageData directly, not minus one as elsewhere.
-        _CellsCount = Singleton<ProtectedPromplems>.Instance.stageData[global::LevelMenu.Instance.stage].list.Count;
+        _CellsCount = Singleton<ProtectedPromplems>.Instance.stageData[LevelMenu.Instance.stage].list.Count;
         levelCellData = new LevelCellModel[_CellsCount];
 
         UserInfo userInfo = GameDataManager.userInfoCache;
@@ -47,21 +47,21 @@ public class LevelScroll : GridAdapter<GridParams,LevelViewsHolder>
         Refresh();
 
         int viewIdx = 0;
-        float contentHegight = 0.0f;
-        if(global::LevelMenu.Instance.stage == userInfo.maxSL[userInfo.currentLan].stageIdx) {
+        float contentHeight = 0.0f;
+        if(LevelMenu.Instance.stage == userInfo.maxSL[userInfo.currentLan].stageIdx) {
             // Five cells per row: level 12 gives row 2.
             viewIdx = (int)(userInfo.maxSL[userInfo.currentLan].levelIdx * 0.2f);
         }
 
         // When the content is no taller than screen plus view, it stays at the top.
         if((contentTrs.sizeDelta.y - (Screen.height + recTr.sizeDelta.y)) < 0.0f) {
-            contentHegight = 0.0f;
+            contentHeight = 0.0f;
         } else {
             // 200 per row plus a 20 margin, clamped to the scrollable range; row 2 gives 420.
-            contentHegight = 200 * viewIdx + 20;
-            contentHegight = Mathf.Clamp(contentHegight,0.0f,(contentTrs.sizeDelta.y - (Screen.height + recTr.sizeDelta.y)));
+            contentHeight = 200 * viewIdx + 20;
+            contentHeight = Mathf.Clamp(contentHeight,0.0f,(contentTrs.sizeDelta.y - (Screen.height + recTr.sizeDelta.y)));
         }
-        contentTrs.anchoredPosition = new Vector2(0.0f,contentHegight);
+        contentTrs.anchoredPosition = new Vector2(0.0f,contentHeight);
     }
 
     protected override void UpdateCellViewsHolder(LevelViewsHolder viewsHolder) {
@@ -69,12 +69,11 @@ public class LevelScroll : GridAdapter<GridParams,LevelViewsHolder>
         if(!isInit) {
             return;
         }
-        var countryData = levelCellData[viewsHolder.ItemIndex];
         viewsHolder.levelCell.InitLevelCell( viewsHolder.ItemIndex, OnPressedLevelButton );
     }
 
     private void OnPressedLevelButton(int cellIdx) {
-        Singleton<SolvingArea>.Instance.SetStageAndLevel(new StageLevel( global::LevelMenu.Instance.stage, cellIdx));
+        Singleton<SolvingArea>.Instance.SetStageAndLevel(new StageLevel( LevelMenu.Instance.stage, cellIdx));
         Singleton<SceneManager>.Instance.ChangeScene( SCENE_KIND.INGAME );
     }
 

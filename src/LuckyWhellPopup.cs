@@ -27,9 +27,9 @@ public class LuckyWhellPopup : PopupBase {
     [SerializeField]
     private Animator spinBtnAnim;
 
-    private UnityEngine.Animator myAnim;
+    private Animator myAnim;
     private bool isBackkeyOn;
-    private bool isSpine;
+    private bool isSpinning;
     private int idx;
 
     public static LuckyWhellPopup Instance;
@@ -38,7 +38,7 @@ public class LuckyWhellPopup : PopupBase {
         base.PreInit();
         // The ad spin button starts off until the ad listener reports that a reward is available.
         ChangeBtns(false);
-        myAnim = GetComponent<UnityEngine.Animator>();
+        myAnim = GetComponent<Animator>();
         Instance = this;
         // The LuckyWheel handler is only attached when the availability dictionary exists.
         if (Singleton<AdManager>.Instance.adListener.OnChangedRewardAvailablity != null) {
@@ -50,7 +50,7 @@ public class LuckyWhellPopup : PopupBase {
     public override void Init() {
         base.Init();
         isBackkeyOn = true;
-        isSpine = false;
+        isSpinning = false;
         myAnim.PlayInFixedTime("LWBefore1", 0, 0f);
     }
 
@@ -64,18 +64,18 @@ public class LuckyWhellPopup : PopupBase {
 
         isBackkeyOn = false;
 
-        if (isSpine) {
+        if (isSpinning) {
             EndPopup1();
             return;
         }
         base.OnPressedCloseButton();
 
-        if (RenneVio.Patterns.Singleton<SolvingArea>.Instance.IsStageClear()) {
-            RenneVio.Patterns.Singleton<PopupManager>.Instance.ShowPopup(PopupType.STAGE_CLEAR, true);
+        if (Singleton<SolvingArea>.Instance.IsStageClear()) {
+            Singleton<PopupManager>.Instance.ShowPopup(PopupType.STAGE_CLEAR, true);
             return;
         }
 
-        RenneVio.Patterns.Singleton<SolvingArea>.Instance.GoNextLevel();
+        Singleton<SolvingArea>.Instance.GoNextLevel();
         LevelClearPopup.Instance.ShowInter();
     }
 
@@ -85,27 +85,27 @@ public class LuckyWhellPopup : PopupBase {
 
         isBackkeyOn = false;
 
-        if (isSpine) {
+        if (isSpinning) {
             EndPopup1();
             return;
         }
 
         base.OnPressedCloseButton();
 
-        if (RenneVio.Patterns.Singleton<SolvingArea>.Instance.IsStageClear()) {
-            RenneVio.Patterns.Singleton<PopupManager>.Instance.ShowPopup(PopupType.STAGE_CLEAR, true);
+        if (Singleton<SolvingArea>.Instance.IsStageClear()) {
+            Singleton<PopupManager>.Instance.ShowPopup(PopupType.STAGE_CLEAR, true);
             return;
         }
 
-        RenneVio.Patterns.Singleton<SolvingArea>.Instance.GoNextLevel();
+        Singleton<SolvingArea>.Instance.GoNextLevel();
         LevelClearPopup.Instance.ShowInter();
     }
 
     //광고버튼 누름
     public void OnPressedAdsBtn() {
-        if (!RenneVio.Patterns.Singleton<Main>.Instance.commonSetting.isForTestFlight) {
+        if (!Singleton<Main>.Instance.commonSetting.isForTestFlight) {
             //광고 시청함수, 애니메이션 실행 스위치를 파라미터로 받는다.
-            RenneVio.Patterns.Singleton<AdManager>.Instance.ShowRewardVideo(RewardPlacement.LuckyWheel, StartAnim);
+            Singleton<AdManager>.Instance.ShowRewardVideo(RewardPlacement.LuckyWheel, StartAnim);
         }
         else {
             StartAnim();
@@ -122,7 +122,7 @@ public class LuckyWhellPopup : PopupBase {
         //초기화
         wheelImg.eulerAngles = new Vector3(0, 0, 0);
         isBackkeyOn = false;
-        isSpine = true;
+        isSpinning = true;
 
         //애니메이션은 다 정해진 스크립트에 의해서만 작동된다.
         myAnim.PlayInFixedTime("LWBefore2", 0, 0f);
@@ -147,7 +147,7 @@ public class LuckyWhellPopup : PopupBase {
              EndAnim();
 
          });
-        RenneVio.Patterns.Singleton<SoundManager>.Instance.PlayEffect(EffectSound.Wheel);
+        Singleton<SoundManager>.Instance.PlayEffect(EffectSound.Wheel);
 
     }
 
@@ -169,27 +169,27 @@ public class LuckyWhellPopup : PopupBase {
     /// instead.
     /// </summary>
     public void EndPopup1() {
-        RenneVio.Patterns.Singleton<PopupManager>.Instance.PopHidePopup(false);
+        Singleton<PopupManager>.Instance.PopHidePopup(false);
 
-        if (RenneVio.Patterns.Singleton<SolvingArea>.Instance.IsStageClear()) {
-            RenneVio.Patterns.Singleton<PopupManager>.Instance.ShowPopup(PopupType.STAGE_CLEAR, true);
+        if (Singleton<SolvingArea>.Instance.IsStageClear()) {
+            Singleton<PopupManager>.Instance.ShowPopup(PopupType.STAGE_CLEAR, true);
             return;
         }
 
-        RenneVio.Patterns.Singleton<SceneManager>.Instance.ChangeScene(SCENE_KIND.LEVEL);
+        Singleton<SceneManager>.Instance.ChangeScene(SCENE_KIND.LEVEL);
 
         LevelClearPopup.Instance.ShowInter();
     }
     //받기,선물상자 확인버튼 누름 다음판으로
     public void EndPopup2() {
-        RenneVio.Patterns.Singleton<PopupManager>.Instance.PopHidePopup(false);
+        Singleton<PopupManager>.Instance.PopHidePopup(false);
 
-        if (RenneVio.Patterns.Singleton<SolvingArea>.Instance.IsStageClear()) {
-            RenneVio.Patterns.Singleton<PopupManager>.Instance.ShowPopup(PopupType.STAGE_CLEAR, true);
+        if (Singleton<SolvingArea>.Instance.IsStageClear()) {
+            Singleton<PopupManager>.Instance.ShowPopup(PopupType.STAGE_CLEAR, true);
             return;
         }
 
-        RenneVio.Patterns.Singleton<SolvingArea>.Instance.GoNextLevel();
+        Singleton<SolvingArea>.Instance.GoNextLevel();
 
         LevelClearPopup.Instance.ShowInter();
     }
@@ -203,7 +203,7 @@ public class LuckyWhellPopup : PopupBase {
             }
         }
 
-        if (RenneVio.Patterns.Singleton<Main>.Instance.commonSetting.isForTestFlight) {
+        if (Singleton<Main>.Instance.commonSetting.isForTestFlight) {
             isOn = true;
         }
         spinBtns[0].SetActive(isOn);

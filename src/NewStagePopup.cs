@@ -51,7 +51,7 @@ public class NewStagePopup : PopupBase
         cap.color = country.mainColor;
         closeBtn.color = country.closeBtnColor;
         isBackkeyOn = false;
-        RenneVio.Patterns.Singleton<SoundManager>.Instance.PlayEffect(EffectSound.NewStage);
+        Singleton<SoundManager>.Instance.PlayEffect(EffectSound.NewStage);
         myAnim.PlayInFixedTime("NSP_OffExitBtnWait", 0, 0f);
 
         // Places a still flag on every country before the newest one.
@@ -82,8 +82,8 @@ public class NewStagePopup : PopupBase
 
 
             // Exit enables 3s after the move starts, i.e. 2s after the 1s-delayed flight ends.
-            base.Invoke("OnBakkey",moveTime + 3.0f);
-            base.Invoke("PlayBalloonSound",1.0f);
+            Invoke("OnBakkey",moveTime + 3.0f);
+            Invoke("PlayBalloonSound",1.0f);
         }
         else{
              // Later stages fly from the previous country's flag position.
@@ -98,8 +98,8 @@ public class NewStagePopup : PopupBase
                     StickLastPlag();
                 });
             }).SetEase(Ease.OutExpo);
-            base.Invoke("OnBakkey",moveTime + 3.0f);
-            base.Invoke("PlayBalloonSound",1.0f);
+            Invoke("OnBakkey",moveTime + 3.0f);
+            Invoke("PlayBalloonSound",1.0f);
         }
         
         
@@ -124,7 +124,7 @@ public class NewStagePopup : PopupBase
         plag.IsPlaying = true;
         plag.PlayStickAnim();
         plag.recTr.anchoredPosition = countryDatas[userInfo.maxSL[userInfo.currentLan].stageIdx-1].plagPos;
-        RenneVio.Patterns.Singleton<SoundManager>.Instance.PlayEffect(EffectSound.MapPlaced);
+        Singleton<SoundManager>.Instance.PlayEffect(EffectSound.MapPlaced);
     }
 
     public override void Release()
@@ -137,14 +137,14 @@ public class NewStagePopup : PopupBase
     {
         if(!isBackkeyOn)return;
         base.OnPressedBackKey();
-        RenneVio.Patterns.Singleton<SceneManager>.Instance.ChangeScene(SCENE_KIND.INGAME);
+        Singleton<SceneManager>.Instance.ChangeScene(SCENE_KIND.INGAME);
     }
 
     public override void OnPressedCloseButton()
     {
         if(!isBackkeyOn)return;
         base.OnPressedCloseButton();
-        RenneVio.Patterns.Singleton<SceneManager>.Instance.ChangeScene(SCENE_KIND.INGAME);
+        Singleton<SceneManager>.Instance.ChangeScene(SCENE_KIND.INGAME);
     }
 
     public void OnBakkey(){
@@ -153,7 +153,7 @@ public class NewStagePopup : PopupBase
     }
 
     public void PlayBalloonSound(){
-       RenneVio.Patterns.Singleton<SoundManager>.Instance.PlayEffect(EffectSound.AirBalloon);
+       Singleton<SoundManager>.Instance.PlayEffect(EffectSound.AirBalloon);
     }
     
      public void UpdateUserInfo(){

@@ -51,7 +51,7 @@ public class PopupBase : CanvasRootObject
         // Canvas height for the 1080x1920 reference, used to slide Updown popups fully off screen.
         _canvasHeight = DeviceUtil.GetResolutionCanvasSize(new Vector2(1080f, 1920f), -1f).y;
 
-        countryDatas = RenneVio.Sdb.SdbManager.GetSdbOrNull<CountryData>().countryDatas;
+        countryDatas = SdbManager.GetSdbOrNull<CountryData>().countryDatas;
 
         gameObject.SetActive(true);
         SetActiveCanvasGroup(false, 0f);
@@ -151,12 +151,12 @@ public class PopupBase : CanvasRootObject
     public virtual void OnPressedBackKey()
     {
         
-        RenneVio.Patterns.Singleton<PopupManager>.Instance.PopHidePopup();
+        Singleton<PopupManager>.Instance.PopHidePopup();
     }
 
     public virtual void OnPressedCloseButton()
     {
-        RenneVio.Patterns.Singleton<PopupManager>.Instance.PopHidePopup();
+        Singleton<PopupManager>.Instance.PopHidePopup();
     }
 }
 

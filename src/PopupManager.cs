@@ -199,7 +199,7 @@ public class PopupManager : Singleton<PopupManager>
     public void SetLoading(bool isOn)
     {
         loadingPopup.SetActive(isOn);
-        loadingPopup.transform.transform.transform.SetAsLastSibling();
+        loadingPopup.transform.SetAsLastSibling();
     }
 
     public void RemoveTutorialPopup()
@@ -225,7 +225,7 @@ public class PopupManager : Singleton<PopupManager>
 
         if (userInfo.isRemovedAd)
         {
-            UnityEngine.Object.Destroy(_popupDic[PopupType.AD_REMOVE].gameObject);
+            Destroy(_popupDic[PopupType.AD_REMOVE].gameObject);
             _popupDic.Remove(PopupType.AD_REMOVE);
         }
     }
