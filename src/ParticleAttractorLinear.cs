@@ -18,7 +18,7 @@ public class ParticleAttractorLinear : MonoBehaviour
         _ps = GetComponent<ParticleSystem>();
     }
 
-    public void Init(Vector2 _startPos, float dleay = 0f, float delay2 = 0f)
+    public void Init(Vector2 _startPos, float delay1 = 0f, float delay2 = 0f)
     {
         transform.position = _startPos;
         // Stops a running routine first, so a second Init restarts the effect instead of running
@@ -28,7 +28,7 @@ public class ParticleAttractorLinear : MonoBehaviour
             StopCoroutine(_particleRoutine);
             _particleRoutine = null;
         }
-        _particleRoutine = StartCoroutine(ParticleRoutine(dleay, delay2));
+        _particleRoutine = StartCoroutine(ParticleRoutine(delay1, delay2));
     }
 
 	IEnumerator ParticleRoutine(float delay1, float delay2)

@@ -22,12 +22,12 @@ public class ProtectProblem
         // The key's UTF-8 bytes are cut off after 16 bytes or zero-padded up to 16, so keys that
         // share their first 16 bytes act as the same key.
         byte[] keyBuffer = new byte[16];
-        int keyLegth = keyBufferUTF8.Length;
-        if (keyLegth > keyBuffer.Length)
+        int keyLength = keyBufferUTF8.Length;
+        if (keyLength > keyBuffer.Length)
         {
-            keyLegth = keyBuffer.Length;
+            keyLength = keyBuffer.Length;
         }
-        System.Array.Copy(keyBufferUTF8, keyBuffer, keyLegth);
+        System.Array.Copy(keyBufferUTF8, keyBuffer, keyLength);
 
         rm.Key = keyBuffer;
         // The key bytes also serve as the IV, so Encrypt and Decrypt must both do this to match.
@@ -51,12 +51,12 @@ public class ProtectProblem
         // Convert Key
         byte[] keyBufferUTF8 = Encoding.UTF8.GetBytes(key);
         byte[] keyBuffer = new byte[16];
-        int keyLegth = keyBufferUTF8.Length;
-        if (keyLegth > keyBuffer.Length)
+        int keyLength = keyBufferUTF8.Length;
+        if (keyLength > keyBuffer.Length)
         {
-            keyLegth = keyBuffer.Length;
+            keyLength = keyBuffer.Length;
         }
-        System.Array.Copy(keyBufferUTF8, keyBuffer, keyLegth);
+        System.Array.Copy(keyBufferUTF8, keyBuffer, keyLength);
         
         rm.Key = keyBuffer;
         rm.IV = keyBuffer;

@@ -53,7 +53,7 @@ public class Tutorial4Popup : PopupBase
 	public	void OnPressedMailAdress()
 	{
 
-		var addcress = "support@puzzle-studio.example";
+		var address = "support@puzzle-studio.example";
 		var subject = EscapeURL(I2.Loc.ScriptLocalization.MailTitle);
 
 		string lan;
@@ -88,7 +88,7 @@ public class Tutorial4Popup : PopupBase
 
 			  );
 		
-		Application.OpenURL("mailto:" + addcress + "?subject=" + subject + "&body=" + body);
+		Application.OpenURL("mailto:" + address + "?subject=" + subject + "&body=" + body);
 	}
 
 	string EscapeURL(string url)

@@ -31,7 +31,7 @@ namespace NewCrossPromotion
 		{
 			if (!IsCanShow) yield break;
 			
-			SetCanavsGroup(false);
+			SetCanvasGroup(false);
 
 			// With isShowNow, this polls once a second until preparation finishes. With isShowNow
 			// false, an unprepared player makes it give up without showing.
@@ -48,7 +48,7 @@ namespace NewCrossPromotion
 				if (!_videoPlayer.isPrepared) yield break;
 			}
 			
-			SetCanavsGroup(true);
+			SetCanvasGroup(true);
 			_rawImage.texture = _videoPlayer.texture;
 			_videoPlayer.Play();
 
@@ -60,7 +60,7 @@ namespace NewCrossPromotion
 
 		public void BindResources(VideoModel videoModel, bool videoShowNow)
 		{
-			SetCanavsGroup(false);
+			SetCanvasGroup(false);
 			
 			_model = videoModel;
 			// Preparation starts here, so PlayVideo can later succeed without waiting.
@@ -88,7 +88,7 @@ namespace NewCrossPromotion
 		{
 			_playButtonImage.transform.DOKill();
 			_videoPlayer.Pause();
-			SetCanavsGroup(false);
+			SetCanvasGroup(false);
 
 			// Releases the video assets through the manager, then destroys this object. The
 			// instance cannot be shown again after closing.
@@ -96,7 +96,7 @@ namespace NewCrossPromotion
 			DestroyImmediate(gameObject);
 		}
 
-		private void SetCanavsGroup(bool isActive)
+		private void SetCanvasGroup(bool isActive)
 		{
 			_group.alpha = isActive ? 1 : 0;
 			_group.interactable = isActive;
