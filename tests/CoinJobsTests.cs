@@ -11,7 +11,7 @@ using Xunit;
 using static ServiceJobsTests;
 
 /// <summary>
-/// Jobs 8–12, 20 and 29: lucky wheel, daily gift, store, remove ads, out of coins, ads and coins, each
+/// The coin jobs: lucky wheel, daily gift, store, remove ads, out of coins, ads and coins, each
 /// through the program from its start.
 /// </summary>
 [Collection("Engine")]

@@ -9,7 +9,7 @@ using Xunit;
 using static ServiceJobsTests;
 
 /// <summary>
-/// Jobs 1–7, 16–18, 26 and 27: launch, menus, playing, clears, world map, new stage, tutorials, saved
+/// The playing jobs: launch, menus, playing, clears, world map, new stage, tutorials, saved
 /// progress and stage data, each through the program from its start.
 /// </summary>
 [Collection("Engine")]

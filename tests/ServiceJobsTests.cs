@@ -9,7 +9,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 21–25 and 28: cloud save, leaderboard, reminders, rate prompt, cross promotion, stage table
+/// The service jobs: cloud save, leaderboard, reminders, rate prompt, cross promotion, stage table
 /// download. Every launch points the promo downloads at a folder of its own data folder.
 /// </summary>
 [Collection("Engine")]

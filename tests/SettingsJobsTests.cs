@@ -3,8 +3,8 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// Jobs 13 (settings), 14 (bonus words), 15 (dictionary), 19 (back key) and 30 (sound), each run
-/// through the example program.
+/// The settings jobs: settings, bonus words, dictionary, back key and sound, each run through the
+/// example program.
 /// </summary>
 public class SettingsJobsTests
 {

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 31 (screen fitting and helpers) placed by the test, and the rules that the settings, sound,
+/// Screen fitting and the helpers, placed by the test, and the rules that the settings, sound,
 /// bonus word, dictionary and sign-in jobs rest on, on the game's classes in this process.
 /// </summary>
 [Collection("Engine")]
